@@ -49,7 +49,7 @@ namespace Stocker
                 {
                     ws.Cells[5, i] = FormState.dgv.Columns[i - 1].HeaderText;
                     ws.Cells[5, i].Font.Size = 12;
-                    ws.Cells.Font.Color = Color.Black;
+                    ws.Cells.Font.Color = ColorTranslator.ToOle(Color.Black);
                     ws.Cells[5, i].Font.Bold = true;
                 }
 
@@ -63,7 +63,7 @@ namespace Stocker
                     {
                         ws.Cells[i + 6, j + 1] = FormState.dgv.Rows[i].Cells[j].Value.ToString();
                         ws.Cells[i + 6, j + 1].Font.Size = 10;
-                        ws.Cells.Font.Color = Color.Black;
+                        ws.Cells.Font.Color = ColorTranslator.ToOle(Color.Black);
 
                     }
                 }
@@ -76,7 +76,7 @@ namespace Stocker
                 cellRange.Font.Bold = true;
                 cellRange.Interior.Color = ColorTranslator.ToOle(Color.Black);
                 cellRange.RowHeight = 20;
-                cellRange.Font.Color = Color.White;
+                cellRange.Font.Color = ColorTranslator.ToOle(Color.White);
 
                 excel.Visible = flag;
                 excel.DisplayAlerts = false;
@@ -109,7 +109,7 @@ namespace Stocker
                 cellRange = ws.Range[ws.Cells[5, 1], ws.Cells[5, 6]];
                 cellRange.Interior.Color = ColorTranslator.ToOle(Color.Black);
                 cellRange.RowHeight = 20;
-                cellRange.Font.Color = Color.White;
+                cellRange.Font.Color = ColorTranslator.ToOle(Color.White);
 
                 string dtInfo = DateTime.Now.ToString();
                 dtInfo = dtInfo.Replace('/', '-');
@@ -140,7 +140,7 @@ namespace Stocker
         //Same function as FormCustomColor but conflict occurs by those using words exact same for function, so just copied creating for this class!
         public void  FormattingExcelCells(MsExcel.Range range, string HTMLcolorCode, System.Drawing.Color fontColor,bool IsFontbool)
         {
-            range.Interior.Color = ColorTranslator.FromHtml(HTMLcolorCode);
+            range.Interior.Color = ColorTranslator.ToOle(ColorTranslator.FromHtml(HTMLcolorCode));
             range.Font.Color = ColorTranslator.ToOle(fontColor);
             if(IsFontbool) range.Font.Bold = IsFontbool;
         }

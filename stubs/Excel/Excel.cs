@@ -1,7 +1,6 @@
-// Stands in for Microsoft Excel and its interop assembly, which these machines lack. It holds only what
-// Stocker's Excel.cs calls: cell values are kept at their row and column, SaveAs writes them to a real
-// .xlsx with MiniExcel and PrintOutEx writes them to standard output in place of a printer.
-// Formatting, Visible and DisplayAlerts are kept as plain values and not applied.
+// Stands in for Microsoft Excel and its interop assembly, with only what Stocker's Excel.cs calls. Cells keep
+// their values, SaveAs writes them to an .xlsx with MiniExcel, PrintOutEx to standard output. Formatting is kept,
+// not applied; a colour must be an OLE colour number, as in Excel.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -106,12 +105,14 @@ namespace Microsoft.Office.Interop.Excel
     {
         public object Size { get; set; }
         public object Bold { get; set; }
-        public object Color { get; set; }
+        private double color;
+        public object Color { get => color; set => color = Convert.ToDouble(value); }
     }
 
     public class Interior
     {
-        public object Color { get; set; }
+        private double color;
+        public object Color { get => color; set => color = Convert.ToDouble(value); }
     }
 
     public class Borders

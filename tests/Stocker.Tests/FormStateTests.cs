@@ -19,13 +19,18 @@ namespace Stocker.Tests
             Directory.CreateDirectory(folder);
             Directory.SetCurrentDirectory(folder);
             File.WriteAllLines("Stock.csv", new[] { "Stock No,Stock Name,Stock Group,Selling Price,Qty In Stock", "S1,Hammer,Tools,2.50,4", "S2,Saw,Tools,10.00,3" });
+            bool failed = false;
             using (var form = new FormState())
+            using (var timer = new Timer { Interval = 1000, Enabled = true })
             {
+                //Closes the message box of a failed report.
+                timer.Tick += (s, e) => { if (Application.OpenForms.Count > 1) { failed = true; Application.OpenForms[1].Close(); } };
                 form.Show();
                 form.dtpFrom.Value = First;
                 form.dtpTo.Value = Last;
                 button(form).PerformClick();
             }
+            Assert.False(failed);
         }
 
         [Fact]
