@@ -136,6 +136,15 @@ namespace Stocker
                 MessageBox.Show("File Failed to made, Excel version is old or \n" +
                     "Software is not compatible with Excel Version.","Error",MessageBoxButtons.OK,MessageBoxIcon.Error);
             }
+            finally
+            {
+                //A hidden Excel would stay running: quit it.
+                if (excel != null && !excel.Visible)
+                {
+                    if (wb != null) wb.Close(false);
+                    excel.Quit();
+                }
+            }
         }
         //Same function as FormCustomColor but conflict occurs by those using words exact same for function, so just copied creating for this class!
         public void  FormattingExcelCells(MsExcel.Range range, string HTMLcolorCode, System.Drawing.Color fontColor,bool IsFontbool)

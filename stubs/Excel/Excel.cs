@@ -1,6 +1,6 @@
 // Stands in for Microsoft Excel and its interop assembly, with only what Stocker's Excel.cs calls. Cells keep
 // their values, SaveAs writes them to an .xlsx with MiniExcel, PrintOutEx to standard output. Formatting is kept,
-// not applied; a colour must be an OLE colour number, as in Excel.
+// not applied; a colour must be an OLE colour number, as in Excel. Running: the instances not yet quit.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -16,9 +16,15 @@ namespace Microsoft.Office.Interop.Excel
 
     public class Application
     {
+        public static readonly List<Application> Running = new List<Application>();
+
+        public Application() { Running.Add(this); }
+
         public Workbooks Workbooks { get; } = new Workbooks();
         public bool Visible { get; set; }
         public bool DisplayAlerts { get; set; }
+
+        public void Quit() { Running.Remove(this); }
     }
 
     public class Workbooks
@@ -37,6 +43,8 @@ namespace Microsoft.Office.Interop.Excel
             var rows = ActiveSheet.Table().Select(row => Enumerable.Range(0, row.Length).ToDictionary(i => i.ToString(), i => row[i]));
             MiniExcel.SaveAs(filename, rows, false, ActiveSheet.Name);
         }
+
+        public void Close(object saveChanges) { }
     }
 
     public class Worksheet

@@ -58,6 +58,7 @@ namespace Stocker.Tests
             Assert.Equal("S2\tSaw\tTools\t10.00\t3\t30.00", lines[6]);
             Assert.Equal("\t\tTotal Qty:\t7\tTotal Sum:\t40.00", lines[7]);
             Assert.Empty(Directory.GetFiles("Reports"));
+            Assert.DoesNotContain(Microsoft.Office.Interop.Excel.Application.Running, excel => !excel.Visible);
         }
     }
 }
