@@ -22,7 +22,6 @@ namespace Stocker
                 excel = new MsExcel.Application();
                 wb = excel.Workbooks.Add(Type.Missing);
                 ws = wb.ActiveSheet;
-                ws = (MsExcel.Worksheet)wb.ActiveSheet;
                 ws.Name = "Report";
                 ws.Range[ws.Cells[1, 1], ws.Cells[1, 6]].Merge();
                 ws.Cells[1, 1] = "Stocker Report";
