@@ -146,11 +146,11 @@ namespace Stocker
             }
         }
         //Same function as FormCustomColor but conflict occurs by those using words exact same for function, so just copied creating for this class!
-        public void  FormattingExcelCells(MsExcel.Range range, string HTMLcolorCode, System.Drawing.Color fontColor,bool IsFontbool)
+        public void  FormattingExcelCells(MsExcel.Range range, string HTMLcolorCode, System.Drawing.Color fontColor,bool isBold)
         {
             range.Interior.Color = ColorTranslator.ToOle(ColorTranslator.FromHtml(HTMLcolorCode));
             range.Font.Color = ColorTranslator.ToOle(fontColor);
-            if(IsFontbool) range.Font.Bold = IsFontbool;
+            if(isBold) range.Font.Bold = isBold;
         }
     }
  
