@@ -14,7 +14,7 @@ namespace Stocker
         private MsExcel.Worksheet ws;
         private MsExcel.Range cellRange;
 
-        public Excel(DataTable dt, DateTime date1,DateTime date2, bool export, string[] total, bool flag)
+        public Excel(DataTable dt, DateTime date1,DateTime date2, bool export, string[] total, bool show)
         {
             try {
                 //Excel file made, sheet added and customization starts!
@@ -77,7 +77,7 @@ namespace Stocker
                 cellRange.RowHeight = 20;
                 cellRange.Font.Color = ColorTranslator.ToOle(Color.White);
 
-                excel.Visible = flag;
+                excel.Visible = show;
                 excel.DisplayAlerts = false;
 
                
@@ -117,7 +117,7 @@ namespace Stocker
                 System.IO.Directory.CreateDirectory(System.Environment.CurrentDirectory + "\\Reports");
 
                 if (export) wb.SaveAs(Environment.CurrentDirectory + "\\Reports\\Report_" + dtInfo + ".xlsx",Type.Missing,Type.Missing, Type.Missing, Type.Missing, Type.Missing, MsExcel.XlSaveAsAccessMode.xlNoChange,Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing);
-                if (!flag)
+                if (!show)
                 {
                     ws.PageSetup.PaperSize = MsExcel.XlPaperSize.xlPaperA5;
                     ws.PageSetup.LeftMargin = 0.1;
